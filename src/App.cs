@@ -1,0 +1,92 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using NLog;
+
+namespace CreditScoring
+{
+    public partial class App : Application
+    {
+        /// <summary>
+        /// Nothing in this class starts _collectorTask, so CollectorAction runs only if something
+        /// else calls Start.
+        /// </summary>
+        private static readonly Logger Log = LogManager.GetLogger(typeof(App).Name);
+        private static CreaditScoringBootstrapper _lanratraStudioBootstrapper;
+        private static Task _collectorTask = new Task(CollectorAction);
+
+		private static void CollectorAction()
+		{
+			while (true)
+			{
+				Thread.Sleep(180000);
+				GC.Collect(2, GCCollectionMode.Forced);
+			}
+		}
+
+		protected override void OnStartup(StartupEventArgs e)
+        {
+            try
+            {
+                base.OnStartup(e);
+                // Set before the bootstrapper runs, so file parsing and number formatting use
+                // Russian rules (comma as decimal separator).
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+
+		        // Startup errors here are not routed to HandleException; they reach the catch
+		        // below and only show a message box.
+		        RunInDebugMode();
+                ShutdownMode = ShutdownMode.OnMainWindowClose;
+            }
+            catch(Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+            }
+        }
+
+        private static void RunInDebugMode()
+        {
+	        AppDomain.CurrentDomain.UnhandledException += AppDomainUnhandledException;
+			_lanratraStudioBootstrapper = new CreaditScoringBootstrapper();
+            _lanratraStudioBootstrapper.Run();
+			
+        }
+
+        private static void RunInReleaseMode()
+        {
+			AppDomain.CurrentDomain.UnhandledException += AppDomainUnhandledException;
+			
+            try
+            {
+                _lanratraStudioBootstrapper = new CreaditScoringBootstrapper();
+                _lanratraStudioBootstrapper.Run();
+            }
+            catch (Exception ex)
+            {
+                HandleException(ex);
+            }
+        }
+
+        private static void AppDomainUnhandledException(object sender, UnhandledExceptionEventArgs e)
+        {
+            HandleException(e.ExceptionObject as Exception);
+        }
+
+        /// <summary>
+        /// A null or non-Exception object is ignored. Otherwise the error is logged and the process
+        /// is killed without normal shutdown.
+        /// </summary>
+        private static void HandleException(Exception ex)
+        {
+            if (ex == null)
+                return;
+
+            Log.Fatal(ex);
+            MessageBox.Show("Произошла непопровима ошибка!");
+            Process.GetCurrentProcess().Kill();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * Evaluates a learning model on labelled data and returns ROC analysis results.
+ */
+using CreditScoring.LeaningModels;
+using CreditScoring.Models;
+
+namespace CreditScoring.LearningValidations
+{
+  public interface IRocValidationMethod
+  {
+    RocValidationResults Validate(ILearningModel model, LearningDataModel dataModel);
+  }
+}

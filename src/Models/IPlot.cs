@@ -1,0 +1,10 @@
+/*
+ * A plot that can be shown under a given header.
+ */
+namespace CreditScoring.Models
+{
+  public interface IPlot
+  {
+    void Show(string header);
+  }
+}
