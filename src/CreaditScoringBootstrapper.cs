@@ -40,7 +40,7 @@ namespace CreditScoring
         {
             // The shell is the view that the singleton view model received through its
             // constructor, so its DataContext is already set.
-            return this.Container.Resolve<IMainViewModel>().View;
+            return (DependencyObject)this.Container.Resolve<IMainViewModel>().View;
         }       
     }
 }
