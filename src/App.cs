@@ -11,8 +11,8 @@ namespace CreditScoring
     public partial class App : Application
     {
         /// <summary>
-        /// Nothing in this class starts _collectorTask, so CollectorAction runs only if something
-        /// else calls Start.
+        /// OnStartup starts _collectorTask once, so CollectorAction forces a full collection every
+        /// three minutes.
         /// </summary>
         private static readonly Logger Log = LogManager.GetLogger(typeof(App).Name);
         private static CreaditScoringBootstrapper _lanratraStudioBootstrapper;
@@ -36,9 +36,14 @@ namespace CreditScoring
                 // Russian rules (comma as decimal separator).
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
 
+		        _collectorTask.Start();
+#if DEBUG
 		        // Startup errors here are not routed to HandleException; they reach the catch
 		        // below and only show a message box.
 		        RunInDebugMode();
+#else
+		        RunInReleaseMode();
+#endif
                 ShutdownMode = ShutdownMode.OnMainWindowClose;
             }
             catch(Exception ex)

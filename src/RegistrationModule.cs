@@ -1,4 +1,6 @@
+using Accord.Statistics.Kernels;
 using CreditScoring.Factories;
+using CreditScoring.Kernels;
 using CreditScoring.LearningValidations;
 using CreditScoring.LeaningModels;
 using CreditScoring.Services;
@@ -22,6 +24,14 @@ namespace CreditScoring
 			// An unnamed model would be skipped by learning, validation and testing.
 			unityContainer.RegisterType<ILearningModel, LearningNaiveBayesModel>("LearningNaiveBayesModel", new  ContainerControlledLifetimeManager());
 			unityContainer.RegisterType<ILearningKsvmModel, LearningKNearestNeighborsModel>("LearningKNearestNeighborsModel", new ContainerControlledLifetimeManager());
+			unityContainer.RegisterType<ILearningModel, LearningSVMModel>("LearningSVMModel", new ContainerControlledLifetimeManager());
+			unityContainer.RegisterType<ILearningKsvmModel, LearningKsvmModel<Linear>>("LearningSVMModelLinear", new ContainerControlledLifetimeManager());
+			unityContainer.RegisterType<ILearningKsvmModel, LearningKsvmModel<PolynomialOfDegreeN>>("LearningSVMModelPolynomialOfDegreeN", new ContainerControlledLifetimeManager());
+			unityContainer.RegisterType<ILearningKsvmModel, LearningKsvmModel<Laplacian>>("LearningSVMModelLaplacian", new ContainerControlledLifetimeManager());
+			unityContainer.RegisterType<ILearningKsvmModel, LearningKsvmModel<InverseMultiquadric>>("LearningSVMModelInverseMultiquadric", new ContainerControlledLifetimeManager());
+			unityContainer.RegisterType<ILearningKsvmModel, LearningKsvmModel<Sigmoid>>("LearningSVMModelSigmoid", new ContainerControlledLifetimeManager());
+			unityContainer.RegisterType<ILearningKsvmModel, LearningAdaBoostingModel>("LearningAdaBoostingModel", new ContainerControlledLifetimeManager());
+			unityContainer.RegisterType<ILearningKsvmModel, LearningRegressionModel>("LearningRegressionModel", new ContainerControlledLifetimeManager());
 
 			// The validators and factories are shared singletons, so parallel model runs use the
 			// same instance at once.

@@ -1,12 +1,14 @@
 /*
  * Maps outputs to support vector machine labels, so 0/1 outcomes become -1/+1.
  */
+using System;
 using Accord.MachineLearning;
 using Accord.Math;
 using CreditScoring.Models;
 
 namespace CreditScoring.Factories
 {
+  [Serializable]
   public sealed class SvmDataFactory : ISvmDataFactory
   {
     public int[] CreateOutputs(LearningDataModel dataModel)

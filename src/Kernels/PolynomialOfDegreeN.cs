@@ -2,10 +2,12 @@
  * Polynomial kernel with a parameterless constructor and degree 2 by default, so it can be a
  * kernel type argument.
  */
+using System;
 using Accord.Statistics.Kernels;
 
 namespace CreditScoring.Kernels
 {
+  [Serializable]
   public sealed class PolynomialOfDegreeN : IKernel
   {
     private Polynomial _polynomial;

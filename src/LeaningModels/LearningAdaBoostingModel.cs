@@ -92,7 +92,7 @@ namespace CreditScoring.LeaningModels
 
         public double ComputeError(LearningDataModel dataModel)
         {
-            return this._adaBoost.ComputeError(dataModel.inputs, dataModel.outputs);
+            return this._adaBoost.ComputeError(dataModel.inputs, this._svmDataFactory.CreateOutputs(dataModel));
         }
     }
 }

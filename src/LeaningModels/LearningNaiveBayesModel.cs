@@ -59,17 +59,16 @@ namespace CreditScoring.LeaningModels
     {
       int wrongCount = 0;
       
-      // A row counts as wrong when the result and the expected output fall on different sides of
-      // zero.
+      // A row counts as wrong when the result differs from the expected class.
       for (int i = 0; i < dataModel.inputs.Length; i++)
       {
         
         double result = _naiveBayes.Compute(dataModel.inputs[i].Select(Convert.ToInt32).ToArray());
         var output = dataModel.outputs[i];
-        // A NaN is traced and then treated as negative, because NaN >= 0 is false.
+        // A NaN is traced and then counts as wrong, because NaN equals no class.
         if (double.IsNaN(result))
           Trace.WriteLine("_naiveBayes has produced NaNs");
-        if ((result >= 0) != (output >= 0))
+        if (result != output)
         {
           ++wrongCount;
         }

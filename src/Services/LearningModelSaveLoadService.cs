@@ -21,13 +21,22 @@ namespace CreditScoring.Services
 
         /// <summary>
         /// Each model is saved under its registration name from GetRegisterName. A model of any
-        /// other type throws and stops the loop, so models after it are not saved.
+        /// other type has no such name and is passed over.
         /// </summary>
         public void SaveModels(string folder)
         {
             foreach (var model in _unityContainer.ResolveAll<ILearningKsvmModel>())
             {
-                _serializeService.Serialize(model, GetRegisterName(model.GetType()), folder);
+                string name;
+                try
+                {
+                    name = GetRegisterName(model.GetType());
+                }
+                catch (InvalidEnumArgumentException)
+                {
+                    continue;
+                }
+                _serializeService.Serialize(model, name, folder);
             }
         }
 

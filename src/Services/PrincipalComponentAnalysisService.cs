@@ -4,10 +4,12 @@
  */
 namespace CreditScoring.Services
 {
+    using System;
     using System.Linq;
 
     using Accord.Statistics.Analysis;
 
+    [Serializable]
     public sealed class PrincipalComponentAnalysisService : IPrincipalComponentAnalysisService
     {
         public double[][] GetComponents(double[][] values)

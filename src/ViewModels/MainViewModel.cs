@@ -3,6 +3,7 @@ using CreditScoring.LearningValidations;
 using CreditScoring.LeaningModels;
 using CreditScoring.Models;
 using CreditScoring.Properties;
+using CreditScoring.Services;
 using CreditScoring.Views;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Unity;
@@ -26,6 +27,7 @@ namespace CreditScoring.ViewModels
 	    private readonly ICrossValidation _crossValidation;
 	    private readonly IRocValidationMethod _rocValidationMethod;
 	    private readonly IUnityContainer _unityContainer;
+	    private readonly ILearningModelSaveLoadService _learningModelSaveLoadService;
 	    public DelegateCommand OpenTrainForSvmCommand { get; private set; }
         public DelegateCommand LoadSerializatedModelsCommand { get; private set; }
         public DelegateCommand SaveLearnedModelsCommand { get; private set; }
@@ -48,6 +50,7 @@ namespace CreditScoring.ViewModels
 	    private IEnumerable<CrossValidationResults> _crossValidationResultsForNaiveBays;
 	    private IEnumerable<CrossValidationResults> _crossValidationResultsForSvm;
 	    private IEnumerable<RocValidationResults> _rocValidationResultsForSvm;
+	    private IEnumerable<RocValidationResults> _rocValidationResultsForNaiveBays;
 		
 
 	    public IEnumerable<RocValidationResults> RocValidationResultsForSvm
@@ -56,6 +59,15 @@ namespace CreditScoring.ViewModels
 		    set
 		    {
 			    ChangeAndRaisePropertyChanged(value, ref _rocValidationResultsForSvm, () => RocValidationResultsForSvm);
+		    }
+	    }
+
+	    public IEnumerable<RocValidationResults> RocValidationResultsForNaiveBays
+	    {
+		    get { return _rocValidationResultsForNaiveBays; }
+		    set
+		    {
+			    ChangeAndRaisePropertyChanged(value, ref _rocValidationResultsForNaiveBays, () => RocValidationResultsForNaiveBays);
 		    }
 	    }
 
@@ -85,13 +97,15 @@ namespace CreditScoring.ViewModels
 						     ILearningDataModelFactory learningDataModelFactory,
 						     IUnityContainer unityContainer, 
 						     ICrossValidation crossValidation,
-						     IRocValidationMethod rocValidationMethod)
+						     IRocValidationMethod rocValidationMethod,
+						     ILearningModelSaveLoadService learningModelSaveLoadService)
 			:base(view)
 		{
 		    _learningDataModelFactory = learningDataModelFactory;
 		    _unityContainer = unityContainer;
 		    _crossValidation = crossValidation;
 		    _rocValidationMethod = rocValidationMethod;
+		    _learningModelSaveLoadService = learningModelSaveLoadService;
 
             CrossValidationSettingsForSvm = new CrossValidationSettings();
             CrossValidationSettingsForNaiveBays = new CrossValidationSettings();
@@ -105,22 +119,21 @@ namespace CreditScoring.ViewModels
             RunCrossValidationForSvmCommand = new DelegateCommand(() => CrossValidationResultsForSvm = RunCrossValidationFor<ILearningKsvmModel>(_trainSvmDataFilePath, CrossValidationSettingsForSvm));
             RunRocValidationForSvmCommand = new DelegateCommand(() => RocValidationResultsForSvm = RunRocValidation<ILearningKsvmModel>(_trainSvmDataFilePath));
             RunCrossValidationForNaiveBayesCommand = new DelegateCommand(() => CrossValidationResultsForNaiveBays = RunCrossValidationFor<ILearningModel>(_trainNaiveBaysDataFilePath, CrossValidationSettingsForNaiveBays));
-            RunRocValidationForNaiveBayesCommand = new DelegateCommand(() => RunRocValidation<ILearningModel>(_trainNaiveBaysDataFilePath));
+            RunRocValidationForNaiveBayesCommand = new DelegateCommand(() => RocValidationResultsForNaiveBays = RunRocValidation<ILearningModel>(_trainNaiveBaysDataFilePath));
             TestCommand = new DelegateCommand(Test);
 		}
 
         /// <summary>
-        /// Asks for a file, scores it with every named ILearningKsvmModel, and writes one
-        /// "&lt;Name&gt;.csv" per model into the same folder. An existing file with that name is
-        /// replaced.
+        /// Scores the file chosen through OpenTestCommand with every named ILearningKsvmModel, and
+        /// writes one "&lt;Name&gt;.csv" per model into the same folder. An existing file with that
+        /// name is replaced.
         /// </summary>
         private void Test()
         {
             SaveExec(() =>
             {
-                string path = default(string);
-                SetFileFor(ref path);
-                // If the dialog is cancelled, path stays null, GetDirectoryName returns null, and
+                var path = _testSvmDataFilePath;
+                // While no test file is chosen, path is null, GetDirectoryName returns null, and
                 // the check below skips all work.
                 var folder = Path.GetDirectoryName(path);
                 if (!String.IsNullOrWhiteSpace(path))
@@ -159,11 +172,19 @@ namespace CreditScoring.ViewModels
         private void SaveLearnedModels()
         {
             var folderDialog = new System.Windows.Forms.FolderBrowserDialog();
+            if (folderDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            {
+                SaveExec(() => _learningModelSaveLoadService.SaveModels(folderDialog.SelectedPath));
+            }
         }
 
         private void LoadSerializatedModels()
         {
             var openDialog = new OpenFileDialog {Multiselect = true};
+            if (openDialog.ShowDialog() == true)
+            {
+                SaveExec(() => _learningModelSaveLoadService.Load<ILearningKsvmModel>(openDialog.FileNames));
+            }
         }
 
         /// <summary>
@@ -240,6 +261,7 @@ namespace CreditScoring.ViewModels
 
         private void OpenTestFile()
         {
+            SetFileFor(ref _testSvmDataFilePath);
         }
 
         private void OpenNaiveBaysTrainFile()
