@@ -39,7 +39,7 @@ namespace CreditScoring
 		        _collectorTask.Start();
 #if DEBUG
 		        // Startup errors here are not routed to HandleException; they reach the catch
-		        // below and only show a message box.
+		        // below, which shows a message box and shuts the application down.
 		        RunInDebugMode();
 #else
 		        RunInReleaseMode();
@@ -49,6 +49,7 @@ namespace CreditScoring
             catch(Exception ex)
             {
                 MessageBox.Show(ex.ToString());
+                Shutdown(1);
             }
         }
 

@@ -110,8 +110,9 @@ namespace CreditScoring.LeaningModels
                 // we are on the noise and learning must stop.
                 if (error < threshold)
                 {
-                    // Compute the magic alpha coefficient
-                    double alpha = 0.5 * Math.Log((1.0 - error) / error);
+                    // Compute the magic alpha coefficient; a model with no error is given the
+                    // alpha of an error of 1e-10, so its vote stays finite and outweighs the rest.
+                    double alpha = 0.5 * Math.Log((1.0 - error) / Math.Max(error, 1e-10));
 
                     // Update weights for next round
                     double sumWeights = 0.0;

@@ -1,6 +1,6 @@
 /*
- * Fits a logistic regression with iteratively reweighted least squares, using -1/+1 labels from
- * the SVM data factory. TeachMe builds a new model and solver each time and repeats the solver
+ * Fits a logistic regression with iteratively reweighted least squares, using the raw 0/1
+ * outputs. TeachMe builds a new model and solver each time and repeats the solver
  * until it settles. TeachMe and ComputeError both report the root of the mean squared error
  * divided by the row count. Compute and ComputeError need TeachMe to have run first.
  */
@@ -40,8 +40,8 @@ namespace CreditScoring.LeaningModels
       _iterativeReweightedLeastSquares =
         new IterativeReweightedLeastSquares(regression: _logisticRegression);
 
-      // Labels are -1/+1 from the SVM data factory, not the raw 0/1 outputs.
-      var outputs = _svmDataFactory.CreateOutputs(dataModel);
+      // The regression fits probabilities, so it takes the raw 0/1 outputs, not the -1/+1 labels.
+      var outputs = dataModel.outputs;
       // Update the model until the difference is less than 0.001
       double error = 0;
 
@@ -72,7 +72,7 @@ namespace CreditScoring.LeaningModels
 
     public double ComputeError(LearningDataModel dataModel)
     {
-      var outputs = _svmDataFactory.CreateOutputs(dataModel);
+      var outputs = dataModel.outputs;
       var mse = _iterativeReweightedLeastSquares.ComputeError(inputs: dataModel.inputs, outputs: outputs.ToDouble());
 
       return Math.Sqrt(mse) / dataModel.inputs.Length;

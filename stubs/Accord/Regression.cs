@@ -1,7 +1,7 @@
 /*
  * Stands in for Accord.NET's logistic regression and its IRLS fitting, which the package registry
- * doesn't serve: only the members that CreditScoring calls. An output above 0 counts as positive,
- * any other as negative.
+ * doesn't serve: only the members that CreditScoring calls. Outputs are the class probabilities
+ * to fit, 0 or 1.
  */
 using System;
 using MathNet.Numerics.LinearAlgebra;
@@ -61,7 +61,7 @@ namespace Accord.Statistics.Models.Regression.Fitting
         Array.Copy(inputs[r], 0, x, 1, m - 1);
         double p = _regression.Compute(inputs[r]);
         double w = p * (1 - p);
-        double residual = (outputs[r] > 0 ? 1 : 0) - p;
+        double residual = outputs[r] - p;
         for (int a = 0; a < m; a++)
         {
           gradient[a] += x[a] * residual;
@@ -90,7 +90,7 @@ namespace Accord.Statistics.Models.Regression.Fitting
       double sum = 0;
       for (int r = 0; r < inputs.Length; r++)
       {
-        double difference = _regression.Compute(inputs[r]) - (outputs[r] > 0 ? 1 : 0);
+        double difference = _regression.Compute(inputs[r]) - outputs[r];
         sum += difference * difference;
       }
       return sum / inputs.Length;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using CreditScoring.Factories;
 using CreditScoring.LearningValidations;
 using CreditScoring.LeaningModels;
@@ -28,7 +29,7 @@ namespace CreditScoring.Tests
     {
       var models = _container.ResolveAll<ILearningKsvmModel>().ToArray();
       var data = Read(80);
-      models.AsParallel().ForAll(a => a.TeachMe(data));
+      Assert.True(Task.Run(() => models.AsParallel().ForAll(a => a.TeachMe(data))).Wait(TimeSpan.FromMinutes(1)), "Learning does not end");
       return models;
     }
 
