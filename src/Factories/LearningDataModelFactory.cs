@@ -53,15 +53,14 @@ namespace CreditScoring.Factories
           var newValues = values.Select(a => a.Replace(".", ",").Replace("NA", "0"));
 
           // Single throws unless the row has exactly as many fields as there are headers.
-          var cc = newValues.Skip(columns - 1)
+          var output = newValues.Skip(columns - 1)
             .Select(a => Convert.ToInt32(a))
             .Single();
 
-          // outputOne counts the class-0 rows taken and outputZero counts the class-1 rows taken.
           // A class-0 row is accepted only when the class-1 count has caught up, and a class-1 row
           // only when it is behind, so the classes alternate 0, 1, 0, 1. Any row that arrives out
           // of turn is dropped.
-          if ((outputZero >= outputOne) && cc == 0)
+          if ((outputOne >= outputZero) && output == 0)
           {
             // The features are the first columns-2 fields, so the field just before the outcome is
             // left out. Take and Skip then narrow that range.
@@ -69,17 +68,17 @@ namespace CreditScoring.Factories
               .Select(Convert.ToDouble)
               .ToArray());
 
-            outputs.Add(cc);
-            ++outputOne;
+            outputs.Add(output);
+            ++outputZero;
           }
-          else if (outputZero < outputOne && cc == 1)
+          else if (outputOne < outputZero && output == 1)
           {
             list.Add(newValues.Take(columns - 2).Take(take).Skip(skip)
               .Select(Convert.ToDouble)
               .ToArray());
 
-            outputs.Add(cc);
-            ++outputZero;
+            outputs.Add(output);
+            ++outputOne;
           }
 
         }

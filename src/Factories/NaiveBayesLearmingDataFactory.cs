@@ -26,16 +26,16 @@ namespace CreditScoring.Factories
     {
       // Each column's symbol count is its largest value plus one, with a minimum of 2. For
       // example, a column with maximum 4 gives 5.
-      var ss = inputs.Transpose().Select(a => a.Max() + 1).ToArray();
-      for (int i = 0; i < ss.Length; i++)
+      var symbolsCount = inputs.Transpose().Select(a => a.Max() + 1).ToArray();
+      for (int i = 0; i < symbolsCount.Length; i++)
       {
-        if (ss[i] < 2)
+        if (symbolsCount[i] < 2)
         {
-          ss[i] = 2;
+          symbolsCount[i] = 2;
         }
       }
 
-      return ss;
+      return symbolsCount;
     }
   }
 }

@@ -158,12 +158,12 @@ namespace CreditScoring.ViewModels
                             stringBuilder.AppendLine(string.Join(";", data.inputs[i]) + ";" + result.data[i]);
                         }
                         // Two models with the same Name would overwrite each other's file.
-                        var trainPath = Path.Combine(folder, $"{result.model.Name}.csv");
-                        if (File.Exists(trainPath))
+                        var resultPath = Path.Combine(folder, $"{result.model.Name}.csv");
+                        if (File.Exists(resultPath))
                         {
-                            File.Delete(trainPath);
+                            File.Delete(resultPath);
                         }
-                        File.WriteAllText(trainPath, stringBuilder.ToString());
+                        File.WriteAllText(resultPath, stringBuilder.ToString());
                     }
                 }
             });
