@@ -23,7 +23,7 @@ namespace CreditScoring
 			while (true)
 			{
 				Thread.Sleep(180000);
-				GC.Collect(2, GCCollectionMode.Forced);
+				GC.Collect(GC.MaxGeneration, GCCollectionMode.Forced);
 			}
 		}
 

@@ -29,8 +29,7 @@ namespace CreditScoring.LeaningModels
             // must hold at least one row.
             this._kNearestNeighbors = new KNearestNeighbors<double[]>(dataModel.inputs[0].Length - 1, dataModel.inputs, dataModel.outputs, Distance.Euclidean);
             // The returned training error is measured on the same rows just stored.
-            double error = this.ComputeError(dataModel);
-            return error;
+            return this.ComputeError(dataModel);
         }
 
         public ILearningModel CreateNew()

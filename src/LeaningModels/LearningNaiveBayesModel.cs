@@ -39,9 +39,7 @@ namespace CreditScoring.LeaningModels
       var symbolsCount = _bayesLearmingDataFactory.GetSymbolsCountArray(inputs);
       _naiveBayes = new NaiveBayes2(classesCount, symbolsCount);
       // The classifier is rebuilt on every call, so it is retrained from scratch each time.
-      double err = _naiveBayes.Estimate(inputs, dataModel.outputs, false, 0.00001);
-
-      return err;
+      return _naiveBayes.Estimate(inputs, dataModel.outputs, false, 0.00001);
     }
 
     public ILearningModel CreateNew()

@@ -72,8 +72,7 @@ namespace CreditScoring.LeaningModels
 
     public double ComputeError(LearningDataModel dataModel)
     {
-      var outputs = dataModel.outputs;
-      var mse = _iterativeReweightedLeastSquares.ComputeError(inputs: dataModel.inputs, outputs: outputs.ToDouble());
+      var mse = _iterativeReweightedLeastSquares.ComputeError(inputs: dataModel.inputs, outputs: dataModel.outputs.ToDouble());
 
       return Math.Sqrt(mse) / dataModel.inputs.Length;
     }

@@ -43,9 +43,7 @@ namespace CreditScoring.LeaningModels
         Strategy = SelectionStrategy.WorstPair
       };
 
-      var error = _smo.Run();
-
-      return error;
+      return _smo.Run();
     }
 
     public int Compute(double[] inputs)

@@ -57,10 +57,7 @@ namespace CreditScoring.LearningValidations
 
             // Each mean is taken over the values that every fold returned in its
             // CrossValidationValues.
-            double trainingErrors = result.Training.Mean;
-            double validationErrors = result.Validation.Mean;
-
-            return new CrossValidationResults(model.Name) { TrainingMeanError = trainingErrors, ValidationMeanError = validationErrors };
+            return new CrossValidationResults(model.Name) { TrainingMeanError = result.Training.Mean, ValidationMeanError = result.Validation.Mean };
         }
     }
 }

@@ -27,10 +27,7 @@ namespace CreditScoring.Services
             // memory before parsing.
             using (var stream = new MemoryStream(File.ReadAllBytes(path)))
             {
-                var result = _binaryFormatter.Deserialize(stream);
-                var result1 = (T)result;
-
-                return result1;
+                return (T)_binaryFormatter.Deserialize(stream);
             }
         }
     }
